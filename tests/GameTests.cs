@@ -54,11 +54,12 @@ namespace space.Tests
                 }
                 Assert.False(timedOut);
                 Assert.True(game.Frames >= 20);
+                Color centre = game.Pixels[200 * 800 + 200], ring = game.Pixels[200 * 800 + 255];
                 // The atmosphere, wider than the planet, lies over it: the planet's own colour does not show.
-                Assert.NotEqual(new Color(40, 90, 200), game.Pixels[200 * 800 + 200]);
-                Assert.NotEqual(Color.Black, game.Pixels[200 * 800 + 200]);
-                Assert.NotEqual(Color.Black, game.Pixels[200 * 800 + 255]);
-                Assert.NotEqual(game.Pixels[200 * 800 + 255], game.Pixels[200 * 800 + 200]);
+                Assert.NotEqual(new Color(40, 90, 200), centre);
+                Assert.NotEqual(Color.Black, centre);
+                Assert.NotEqual(Color.Black, ring);
+                Assert.NotEqual(ring, centre);
                 Assert.Equal(Color.Black, game.Pixels[400 * 800 + 600]);
                 var corner = Enumerable.Range(0, 20 * 60).Select(i => game.Pixels[(2 + i / 60) * 800 + 2 + i % 60]);
                 Assert.Contains(Color.Orange, corner);
