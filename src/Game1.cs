@@ -14,17 +14,17 @@ namespace space
     /// </summary>
     public class Game1 : Microsoft.Xna.Framework.Game
     {
-        public float langhtdir_x(float argument0, float argument1)
+        public float langhtdir_x(float length, float direction)
         {
             // Converts degrees to radians first; length 10 at 0 degrees gives 10.
-            return (float)Math.Cos((double)((argument1 * Math.PI) / 180.0)) * argument0;
+            return (float)Math.Cos((double)((direction * Math.PI) / 180.0)) * length;
         }
 
-        public float langhtdir_y(float argument0, float argument1)
+        public float langhtdir_y(float length, float direction)
         {
             // Negated because screen y grows downward, so 90 degrees points up: length 10 at 90
             // degrees gives about -10.
-            return -(float)Math.Sin((double)((argument1 * Math.PI) / 180.0)) * argument0;
+            return -(float)Math.Sin((double)((direction * Math.PI) / 180.0)) * length;
         }
 
         GraphicsDeviceManager graphics;
