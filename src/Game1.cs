@@ -17,14 +17,14 @@ namespace space
         public float langhtdir_x(float length, float direction)
         {
             // Converts degrees to radians first; length 10 at 0 degrees gives 10.
-            return (float)Math.Cos((double)((direction * Math.PI) / 180.0)) * length;
+            return (float)Math.Cos((direction * Math.PI) / 180.0) * length;
         }
 
         public float langhtdir_y(float length, float direction)
         {
             // Negated because screen y grows downward, so 90 degrees points up: length 10 at 90
             // degrees gives about -10.
-            return -(float)Math.Sin((double)((direction * Math.PI) / 180.0)) * length;
+            return -(float)Math.Sin((direction * Math.PI) / 180.0) * length;
         }
 
         GraphicsDeviceManager graphics;
@@ -149,7 +149,7 @@ namespace space
         {
             int width = Texture.Width / Rows;
             int height = Texture.Height / Columns;
-            int row = (int)((float)index / Columns);
+            int row = (int)(index / Columns);
             int column = (int)index % Columns;
 
             Rectangle sourceRectangle = new Rectangle(width * row, height * column, width, height);
